@@ -260,7 +260,7 @@ public class GameHelper : MonoBehaviour {
 					GameObject FleaHunterMain = GameObject.Find ("GameMain") as GameObject;
 					
 					if (FleaHunterMain && FleaHunterMain.GetComponent<GameMain> ().googlePlayActivated) {
-						Social.ReportProgress ("YOUR_ACHIEVEMENT_ID_60", 100.0f, (bool success) => {
+						Social.ReportProgress ("YOUR_ACHIEVEMENT_ID_70", 100.0f, (bool success) => {
 							if (!success) {
 								Debug.Log ("Social.ReportProgress 80 failed");
 							} 
@@ -280,7 +280,7 @@ public class GameHelper : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Flips soundPlay, then sets mute to that new value, so mute equals soundPlay.
+	/// Flips soundPlay, then mutes the HUD camera's sound when soundPlay is off.
 	/// </summary>
 	void OnActivateSound()
 	{
@@ -299,7 +299,7 @@ public class GameHelper : MonoBehaviour {
 				
 				if (addSound) 
 				{
-					addSound.mute = soundPlay;
+					addSound.mute = !soundPlay;
 				}			
 				
 			}		
@@ -687,12 +687,11 @@ public class GameHelper : MonoBehaviour {
 		// Only clears the local variable; it has no effect outside this method.
 		placement = 0;
 
-		// placement70percenacc is not reset here, so the top tier is attempted only once per
-		// GameHelper lifetime.
 		placement30percenacc = false;
 		placement40percenacc = false;
 		placement50percenacc = false;
 		placement60percenacc = false;
+		placement70percenacc = false;
 		
 		OpenLevelStartPanel ();
 	}
@@ -1162,7 +1161,8 @@ public class GameHelper : MonoBehaviour {
 
 	void InitExternalPlugins()
 	{
-
+		AdMobAndroidManager.receivedAdEvent += receivedAdEvent;
+		AdMobAndroidManager.failedToReceiveAdEvent += failedToReceiveAdEvent;
 	}
 
 	private static FileInfo GetPlayerDataFileInfo()
