@@ -765,12 +765,11 @@ public class GameHelper : MonoBehaviour {
 
 
 		
-			// elapsedTime is in seconds despite the variable name, so milisec below is 0 for any
-			// round shorter than 1000 s.
+			// millisec holds whole seconds despite its name; milisec is taken from elapsedTime's fraction.
 			int millisec = Mathf.CeilToInt(elapsedTime);
 			
 			      
-			int milisec = (millisec / (1000));
+			int milisec = (int)(elapsedTime * 1000) % 1000;
 			int seconds = millisec % 60;
 			int minutes = (millisec / 60) % 60; 
 			
