@@ -127,7 +127,7 @@ public class GameHelper : MonoBehaviour {
 	
 		InitExternalPlugins();
 
-		GameObject FleaHunterMain = GameObject.Find ("GameMain") as GameObject;
+		GameObject FleaHunterMain = GameObject.Find ("GameMain");
 
 		// Saved progress is restored only when GameMain asks to resume; otherwise the level starts
 		// at 0.
@@ -182,11 +182,11 @@ public class GameHelper : MonoBehaviour {
 				// is not zero only if every hit also counted as a tap; otherwise the float
 				// division gives Infinity and the int cast is undefined. Example: 12 hits of 20
 				// taps gives 60.
-				int placement = (int)(((float)hitNumber / (float)allHitNumber) * 100);
+				int placement = (int)(((float)hitNumber / allHitNumber) * 100);
 
 				if (placement >= 30 && placement < 40 && !placement30percenacc) {
 
-					GameObject FleaHunterMain = GameObject.Find ("GameMain") as GameObject;
+					GameObject FleaHunterMain = GameObject.Find ("GameMain");
 					
 					if (FleaHunterMain && FleaHunterMain.GetComponent<GameMain> ().googlePlayActivated) {
 						Social.ReportProgress ("YOUR_ACHIEVEMENT_ID_30", 100.0f, (bool success) => {
@@ -206,7 +206,7 @@ public class GameHelper : MonoBehaviour {
 
 				} else if(placement >= 40 && placement < 50 && !placement40percenacc) {
 
-					GameObject FleaHunterMain = GameObject.Find ("GameMain") as GameObject;
+					GameObject FleaHunterMain = GameObject.Find ("GameMain");
 					
 					if (FleaHunterMain && FleaHunterMain.GetComponent<GameMain> ().googlePlayActivated) {
 						Social.ReportProgress ("YOUR_ACHIEVEMENT_ID_40", 100.0f, (bool success) => {
@@ -223,7 +223,7 @@ public class GameHelper : MonoBehaviour {
 				}
 				else if(placement >= 50 && placement < 60 && !placement50percenacc) {
 					
-					GameObject FleaHunterMain = GameObject.Find ("GameMain") as GameObject;
+					GameObject FleaHunterMain = GameObject.Find ("GameMain");
 					
 					if (FleaHunterMain && FleaHunterMain.GetComponent<GameMain> ().googlePlayActivated) {
 						Social.ReportProgress ("YOUR_ACHIEVEMENT_ID_50", 100.0f, (bool success) => {
@@ -240,7 +240,7 @@ public class GameHelper : MonoBehaviour {
 				}
 				else if(placement >= 60 && placement < 70 && !placement60percenacc) {
 					
-					GameObject FleaHunterMain = GameObject.Find ("GameMain") as GameObject;
+					GameObject FleaHunterMain = GameObject.Find ("GameMain");
 					
 					if (FleaHunterMain && FleaHunterMain.GetComponent<GameMain> ().googlePlayActivated) {
 						Social.ReportProgress ("YOUR_ACHIEVEMENT_ID_60", 100.0f, (bool success) => {
@@ -257,7 +257,7 @@ public class GameHelper : MonoBehaviour {
 				}
 				else if(placement >= 70 && !placement70percenacc) {
 					
-					GameObject FleaHunterMain = GameObject.Find ("GameMain") as GameObject;
+					GameObject FleaHunterMain = GameObject.Find ("GameMain");
 					
 					if (FleaHunterMain && FleaHunterMain.GetComponent<GameMain> ().googlePlayActivated) {
 						Social.ReportProgress ("YOUR_ACHIEVEMENT_ID_70", 100.0f, (bool success) => {
@@ -289,13 +289,13 @@ public class GameHelper : MonoBehaviour {
 		else
 			soundPlay = true;		
 		
-		GameObject FleaHunterMain2 = GameObject.Find ("HUD") as GameObject;
+		GameObject FleaHunterMain2 = GameObject.Find ("HUD");
 		if (FleaHunterMain2) 
 		{
 			Transform hudCameraTrans = FleaHunterMain2.transform.Find("Camera");
 			if (hudCameraTrans)
 			{
-				AudioSource addSound = hudCameraTrans.gameObject.GetComponent<AudioSource>() as AudioSource;
+				AudioSource addSound = hudCameraTrans.gameObject.GetComponent<AudioSource>();
 				
 				if (addSound) 
 				{
@@ -309,7 +309,7 @@ public class GameHelper : MonoBehaviour {
 
 	void QuitToMainMenu()
 	{
-		GameObject FleaHunterMain = GameObject.Find ("GameMain") as GameObject;
+		GameObject FleaHunterMain = GameObject.Find ("GameMain");
 		
 		if (FleaHunterMain) 
 		{
@@ -333,7 +333,7 @@ public class GameHelper : MonoBehaviour {
 	void OnPlayPressed()
 	{
 
-		GameObject FleaHunterMain = GameObject.Find ("GameMain") as GameObject;
+		GameObject FleaHunterMain = GameObject.Find ("GameMain");
 		
 		if (FleaHunterMain) 
 		{
@@ -356,7 +356,7 @@ public class GameHelper : MonoBehaviour {
 		Params.Add("level", LevelNum.ToString());		
 		FlurryAndroid.logEvent("OnMainPlayButton", Params);			
 
-		GameObject FleaHunterMain = GameObject.Find ("GameMain") as GameObject;
+		GameObject FleaHunterMain = GameObject.Find ("GameMain");
 		
 		if (FleaHunterMain) 
 		{
@@ -395,7 +395,7 @@ public class GameHelper : MonoBehaviour {
 		Params.Add("level", LevelNum.ToString());		
 		FlurryAndroid.logEvent("OnPause", Params);			
 
-		GameObject FleaHunterMain = GameObject.Find ("GameMain") as GameObject;
+		GameObject FleaHunterMain = GameObject.Find ("GameMain");
 		
 		if (FleaHunterMain) 
 		{
@@ -669,7 +669,7 @@ public class GameHelper : MonoBehaviour {
 		// Bonus of 150 points per accuracy percent, computed before the counters below are
 		// cleared. Example: 15 hits of 25 taps is 60, adding 9000. With zero taps the division is
 		// undefined.
-		int placement = (int)(((float)hitNumber / (float)allHitNumber) * 100);	
+		int placement = (int)(((float)hitNumber / allHitNumber) * 100);	
 		Score += placement * 150;
 
 		LevelNum++;
@@ -723,43 +723,43 @@ public class GameHelper : MonoBehaviour {
 		
 		if (NextLevelPanel) {
 
-			GameObject GoButton =  GameObject.Find ("NextLevelButton") as GameObject;
+			GameObject GoButton =  GameObject.Find ("NextLevelButton");
 			
 			if (GoButton)
 			{
-				UIButtonMessage btnMessage = GoButton.GetComponent<UIButtonMessage>() as UIButtonMessage;
+				UIButtonMessage btnMessage = GoButton.GetComponent<UIButtonMessage>();
 				btnMessage.target = gameObject;
 			}
 			
-			GameObject CountFlea01 =  GameObject.Find ("FleaCount01") as GameObject;		
+			GameObject CountFlea01 =  GameObject.Find ("FleaCount01");		
 			
 			if (CountFlea01) {
 				
-				UILabel labelComponent = CountFlea01.GetComponent<UILabel>() as UILabel;				
+				UILabel labelComponent = CountFlea01.GetComponent<UILabel>();				
 				labelComponent.text = string.Format("{0}" , catched_num01);
 			}
 
-			GameObject CountFlea02 =  GameObject.Find ("FleaCount02") as GameObject;		
+			GameObject CountFlea02 =  GameObject.Find ("FleaCount02");		
 			
 			if (CountFlea02) {
 				
-				UILabel labelComponent = CountFlea02.GetComponent<UILabel>() as UILabel;				
+				UILabel labelComponent = CountFlea02.GetComponent<UILabel>();				
 				labelComponent.text = string.Format("{0}" , catched_num02);			
 			}
 
-			GameObject CountFlea03 =  GameObject.Find ("FleaCount03") as GameObject;		
+			GameObject CountFlea03 =  GameObject.Find ("FleaCount03");		
 			
 			if (CountFlea03) {
 				
-				UILabel labelComponent = CountFlea03.GetComponent<UILabel>() as UILabel;				
+				UILabel labelComponent = CountFlea03.GetComponent<UILabel>();				
 				labelComponent.text = string.Format("{0}" , catched_num03);			
 			}
 
-			GameObject CountFlea04 =  GameObject.Find ("FleaCount04") as GameObject;		
+			GameObject CountFlea04 =  GameObject.Find ("FleaCount04");		
 			
 			if (CountFlea04) {
 				
-				UILabel labelComponent = CountFlea04.GetComponent<UILabel>() as UILabel;				
+				UILabel labelComponent = CountFlea04.GetComponent<UILabel>();				
 				labelComponent.text = string.Format("{0}" , catched_num04);			
 			}
 
@@ -773,50 +773,50 @@ public class GameHelper : MonoBehaviour {
 			int seconds = millisec % 60;
 			int minutes = (millisec / 60) % 60; 
 			
-			GameObject miliseconds =  GameObject.Find ("milisec") as GameObject;		
+			GameObject miliseconds =  GameObject.Find ("milisec");		
 			
 			if (miliseconds) {
 				
-				UILabel labelComponent = miliseconds.GetComponent<UILabel>() as UILabel;				
+				UILabel labelComponent = miliseconds.GetComponent<UILabel>();				
 				labelComponent.text = string.Format("{0:00}" , milisec);
 			}
 			
-			GameObject minute =  GameObject.Find ("Minutes") as GameObject;
+			GameObject minute =  GameObject.Find ("Minutes");
 			
 			if (minute) {
 				
-				UILabel labelComponent = minute.GetComponent<UILabel>() as UILabel;				
+				UILabel labelComponent = minute.GetComponent<UILabel>();				
 				labelComponent.text = string.Format("{0:00}" , minutes);
 			}
 			
-			GameObject second =  GameObject.Find ("Seconds") as GameObject;
+			GameObject second =  GameObject.Find ("Seconds");
 			
 			if (second) {
 				
-				UILabel labelComponent = second.GetComponent<UILabel>() as UILabel;				
+				UILabel labelComponent = second.GetComponent<UILabel>();				
 				labelComponent.text = string.Format("{0:00}" , seconds);
 			}
 
-			int placementP = (int)(((float)hitNumber / (float)allHitNumber) * 100);			
+			int placementP = (int)(((float)hitNumber / allHitNumber) * 100);			
 
-			GameObject Acc =  GameObject.Find ("accuracy") as GameObject;
+			GameObject Acc =  GameObject.Find ("accuracy");
 			
 			if (Acc) {
 				
-				UILabel labelComponent = Acc.GetComponent<UILabel>() as UILabel;				
+				UILabel labelComponent = Acc.GetComponent<UILabel>();				
 				labelComponent.text = string.Format("{0:00}" ,placementP);
 			}
 			
-			GameObject BonusPoint =  GameObject.Find ("bonuspoint") as GameObject;		
+			GameObject BonusPoint =  GameObject.Find ("bonuspoint");		
 			
 			
 			if (BonusPoint) {
 				
-				UILabel labelComponent = BonusPoint.GetComponent<UILabel>() as UILabel;				
+				UILabel labelComponent = BonusPoint.GetComponent<UILabel>();				
 				labelComponent.text = string.Format("{0:N0}" , (placementP * 150));
 			}	
 
-			GameObject FleaHunterMain = GameObject.Find ("GameMain") as GameObject;
+			GameObject FleaHunterMain = GameObject.Find ("GameMain");
 			
 			if (FleaHunterMain && FleaHunterMain.GetComponent<GameMain> ().googlePlayActivated) {
 				
@@ -848,7 +848,7 @@ public class GameHelper : MonoBehaviour {
 	void OpenGameOverPanel()
 	{
 
-		GameObject FleaHunterMain = GameObject.Find ("GameMain") as GameObject;
+		GameObject FleaHunterMain = GameObject.Find ("GameMain");
 		if (FleaHunterMain) 
 		{
 			FleaHunterMain.GetComponent<GameMain>().ShowChartboosPlacement("OpenGameOverPanel");
@@ -857,10 +857,10 @@ public class GameHelper : MonoBehaviour {
 
 
 
-		(fleaTimer01.GetComponent<TimerClass>() as TimerClass).StopTimer();
-		(fleaTimer02.GetComponent<TimerClass>() as TimerClass).StopTimer();
-		(fleaTimer03.GetComponent<TimerClass>() as TimerClass).StopTimer();
-		(fleaTimer04.GetComponent<TimerClass>() as TimerClass).StopTimer();
+		fleaTimer01.GetComponent<TimerClass>().StopTimer();
+		fleaTimer02.GetComponent<TimerClass>().StopTimer();
+		fleaTimer03.GetComponent<TimerClass>().StopTimer();
+		fleaTimer04.GetComponent<TimerClass>().StopTimer();
 		
 
 		
@@ -877,11 +877,11 @@ public class GameHelper : MonoBehaviour {
 
 		Instantiate (Resources.Load ("prefabs/GameOver"));
 
-		GameObject GoButton =  GameObject.Find ("OkButton") as GameObject;
+		GameObject GoButton =  GameObject.Find ("OkButton");
 		
 		if (GoButton)
 		{
-			UIButtonMessage btnMessage = GoButton.GetComponent<UIButtonMessage>() as UIButtonMessage;
+			UIButtonMessage btnMessage = GoButton.GetComponent<UIButtonMessage>();
 			btnMessage.target = gameObject;
 		}
 
@@ -889,7 +889,7 @@ public class GameHelper : MonoBehaviour {
 	
 	void OpenLevelStartPanel()
 	{
-		GameObject FleaHunterMain = GameObject.Find ("GameMain") as GameObject;
+		GameObject FleaHunterMain = GameObject.Find ("GameMain");
 		if (FleaHunterMain) 
 		{
 			FleaHunterMain.GetComponent<GameMain>().ShowChartboosPlacement("OpenLevelStartPanel");
@@ -909,43 +909,43 @@ public class GameHelper : MonoBehaviour {
 
 		if (LevelStartPanel) {
 
-			GameObject GoButton =  GameObject.Find ("GoButton") as GameObject;
+			GameObject GoButton =  GameObject.Find ("GoButton");
 
 			if (GoButton)
 			{
-				UIButtonMessage btnMessage = GoButton.GetComponent<UIButtonMessage>() as UIButtonMessage;
+				UIButtonMessage btnMessage = GoButton.GetComponent<UIButtonMessage>();
 				btnMessage.target = gameObject;
 			}
 
-			GameObject CountFlea01 =  GameObject.Find ("FleaCount001") as GameObject;		
+			GameObject CountFlea01 =  GameObject.Find ("FleaCount001");		
 			
 			if (CountFlea01) {
 								
-				UILabel labelComponent = CountFlea01.GetComponent<UILabel>() as UILabel;				
+				UILabel labelComponent = CountFlea01.GetComponent<UILabel>();				
 				labelComponent.text = string.Format("{0}" , cath_num01);
 			}
 			
-			GameObject CountFlea02 =  GameObject.Find ("FleaCount002") as GameObject;		
+			GameObject CountFlea02 =  GameObject.Find ("FleaCount002");		
 			
 			if (CountFlea02) {
 				
-				UILabel labelComponent = CountFlea02.GetComponent<UILabel>() as UILabel;				
+				UILabel labelComponent = CountFlea02.GetComponent<UILabel>();				
 				labelComponent.text = string.Format("{0}" , cath_num02);		
 			}
 			
-			GameObject CountFlea03 =  GameObject.Find ("FleaCount003") as GameObject;		
+			GameObject CountFlea03 =  GameObject.Find ("FleaCount003");		
 			
 			if (CountFlea03) {
 				
-				UILabel labelComponent = CountFlea03.GetComponent<UILabel>() as UILabel;				
+				UILabel labelComponent = CountFlea03.GetComponent<UILabel>();				
 				labelComponent.text = string.Format("{0}" , cath_num03);		
 			}			
 			
-			GameObject CountFlea04 =  GameObject.Find ("FleaCount004") as GameObject;		
+			GameObject CountFlea04 =  GameObject.Find ("FleaCount004");		
 			
 			if (CountFlea04) {
 				
-				UILabel labelComponent = CountFlea04.GetComponent<UILabel>() as UILabel;				
+				UILabel labelComponent = CountFlea04.GetComponent<UILabel>();				
 				labelComponent.text = string.Format("{0}" , cath_num04);			
 			}							
 			
@@ -956,19 +956,19 @@ public class GameHelper : MonoBehaviour {
 			int seconds = millisec % 60;
 			int minutes = (millisec / 60) % 60; 
 
-			GameObject minute =  GameObject.Find ("Minutes01") as GameObject;
+			GameObject minute =  GameObject.Find ("Minutes01");
 			
 			if (minute) {
 				
-				UILabel labelComponent = minute.GetComponent<UILabel>() as UILabel;				
+				UILabel labelComponent = minute.GetComponent<UILabel>();				
 				labelComponent.text = string.Format("{0:00}" , minutes);			
 			}
 			
-			GameObject second =  GameObject.Find ("Seconds01") as GameObject;
+			GameObject second =  GameObject.Find ("Seconds01");
 			
 			if (second) {
 				
-				UILabel labelComponent = second.GetComponent<UILabel>() as UILabel;				
+				UILabel labelComponent = second.GetComponent<UILabel>();				
 				labelComponent.text = string.Format("{0:00}" , seconds);			
 			}
 
