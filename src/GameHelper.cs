@@ -152,9 +152,8 @@ public class GameHelper : MonoBehaviour {
 			CheckPlacementAcc ();
 		}	
 
-		// Both operands test the same flag; the banner is created once per GameHelper instance, on
-		// the first frame.
-		if (!bAdmobCreated && !bAdmobCreated) {		
+		// The banner is created once per GameHelper instance, on the first frame.
+		if (!bAdmobCreated) {		
 			Debug.Log("OpenGoogleAd update function");
 			createBanner();
 			bAdmobCreated= true;
@@ -623,8 +622,8 @@ public class GameHelper : MonoBehaviour {
 		// gives 0.5, 2.5, 4.5, 6.5, so type 1 is clamped to 1.0 and the others keep their values.
 		float spawningTimer1Value = 3 - (LevelNum/10f);
 		float spawningTimer2Value = 5 - (LevelNum/10f);
-		float spawningTimer3Value = 7 - (LevelNum/10f);;
-		float spawningTimer4Value = 9 - (LevelNum/10f);;
+		float spawningTimer3Value = 7 - (LevelNum/10f);
+		float spawningTimer4Value = 9 - (LevelNum/10f);
 
 		if (spawningTimer1Value < 1)	spawningTimer1Value = 1.0f;
 		if (spawningTimer2Value < 1.5f)	spawningTimer2Value = 1.5f;
