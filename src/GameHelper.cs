@@ -288,17 +288,17 @@ public class GameHelper : MonoBehaviour {
 		else
 			soundPlay = true;		
 		
-		GameObject FleaHunterMain2 = GameObject.Find ("HUD");
-		if (FleaHunterMain2) 
+		GameObject hudObject = GameObject.Find ("HUD");
+		if (hudObject) 
 		{
-			Transform hudCameraTrans = FleaHunterMain2.transform.Find("Camera");
+			Transform hudCameraTrans = hudObject.transform.Find("Camera");
 			if (hudCameraTrans)
 			{
-				AudioSource addSound = hudCameraTrans.gameObject.GetComponent<AudioSource>();
+				AudioSource audioSource = hudCameraTrans.gameObject.GetComponent<AudioSource>();
 				
-				if (addSound) 
+				if (audioSource) 
 				{
-					addSound.mute = !soundPlay;
+					audioSource.mute = !soundPlay;
 				}			
 				
 			}		
@@ -722,11 +722,11 @@ public class GameHelper : MonoBehaviour {
 		
 		if (NextLevelPanel) {
 
-			GameObject GoButton =  GameObject.Find ("NextLevelButton");
+			GameObject NextLevelButton =  GameObject.Find ("NextLevelButton");
 			
-			if (GoButton)
+			if (NextLevelButton)
 			{
-				UIButtonMessage btnMessage = GoButton.GetComponent<UIButtonMessage>();
+				UIButtonMessage btnMessage = NextLevelButton.GetComponent<UIButtonMessage>();
 				btnMessage.target = gameObject;
 			}
 			
@@ -764,13 +764,12 @@ public class GameHelper : MonoBehaviour {
 
 
 		
-			// millisec holds whole seconds despite its name; milisec is taken from elapsedTime's fraction.
-			int millisec = Mathf.CeilToInt(elapsedTime);
+			int totalSeconds = Mathf.CeilToInt(elapsedTime);
 			
 			      
 			int milisec = (int)(elapsedTime * 1000) % 1000;
-			int seconds = millisec % 60;
-			int minutes = (millisec / 60) % 60; 
+			int seconds = totalSeconds % 60;
+			int minutes = (totalSeconds / 60) % 60; 
 			
 			GameObject miliseconds =  GameObject.Find ("milisec");		
 			
@@ -876,11 +875,11 @@ public class GameHelper : MonoBehaviour {
 
 		Instantiate (Resources.Load ("prefabs/GameOver"));
 
-		GameObject GoButton =  GameObject.Find ("OkButton");
+		GameObject OkButton =  GameObject.Find ("OkButton");
 		
-		if (GoButton)
+		if (OkButton)
 		{
-			UIButtonMessage btnMessage = GoButton.GetComponent<UIButtonMessage>();
+			UIButtonMessage btnMessage = OkButton.GetComponent<UIButtonMessage>();
 			btnMessage.target = gameObject;
 		}
 
@@ -948,12 +947,12 @@ public class GameHelper : MonoBehaviour {
 				labelComponent.text = string.Format("{0}" , cath_num04);			
 			}							
 			
-			int millisec = Mathf.CeilToInt(levelPlayingTime);
+			int totalSeconds = Mathf.CeilToInt(levelPlayingTime);
 			
 			
 			
-			int seconds = millisec % 60;
-			int minutes = (millisec / 60) % 60; 
+			int seconds = totalSeconds % 60;
+			int minutes = (totalSeconds / 60) % 60; 
 
 			GameObject minute =  GameObject.Find ("Minutes01");
 			
@@ -1072,17 +1071,17 @@ public class GameHelper : MonoBehaviour {
 	
 	void UpdateHudTimer()
 	{
-		int millisec = Mathf.CeilToInt(elapsedTime);
-		int seconds = millisec % 60;
-		int minutes = (millisec / 60) % 60; 
+		int totalSeconds = Mathf.CeilToInt(elapsedTime);
+		int seconds = totalSeconds % 60;
+		int minutes = (totalSeconds / 60) % 60; 
 		// Divides by 24 rather than 60, so this is not a true hour count; within a level's length
 		// it stays 0.
-		int hours = (millisec / 60 / 24) % 60;
+		int hours = (totalSeconds / 60 / 24) % 60;
 		
-		string floatString = string.Format("{0:00}:{1:00}:{2:00}",hours,minutes, seconds);
+		string timeText = string.Format("{0:00}:{1:00}:{2:00}",hours,minutes, seconds);
 
 		if (HudTimeLabel) {
-			HudTimeLabel.text = floatString;
+			HudTimeLabel.text = timeText;
 		}
 					
 	}
